@@ -493,6 +493,14 @@ public class StoreRenderer : MonoBehaviour
 		}
 		else if(content == "GoToPoint")
 		{
+			showObjectives = false;
+			showStore = false;
+			showPoint = true;
+			
+			GameObject.Find("objectives_button").renderer.material.mainTexture = objectivesOff;
+			GameObject.Find("store_button").renderer.material.mainTexture = storeOff;
+			//Change Image
+			GameObject.Find("Store_Menu_Background").renderer.material.mainTexture = mainBcPoints_iPhone5;
 		}
 		else if(content == "GoToStore")
 		{
@@ -850,6 +858,7 @@ public class StoreRenderer : MonoBehaviour
 		
 		renderObjectivesTab();
 		renderStoreTab();
+		renderPointTab();
 	}
 	
 	private void renderFirstMainObjectives()

@@ -549,7 +549,13 @@ public class StoreRendererInGameOver : MonoBehaviour
         }
         else if (content == "GoToPoint")
         {
-                
+            showObjectives = false;
+            showStore = false;
+            showPoint = true;
+
+            GameObject.Find("objectives_button").renderer.material.mainTexture = objectivesOff;
+            GameObject.Find("store_button").renderer.material.mainTexture = storeOff;
+            GameObject.Find("Store_Menu_Background").renderer.material.mainTexture = mainBcPoints_iPhone5;
         }
         else if (content == "GoToStore")
         {
@@ -902,6 +908,7 @@ public class StoreRendererInGameOver : MonoBehaviour
         
         renderObjectivesTab();
         renderStoreTab();
+        renderPointTab();
     }
     
     void renderFirstMainObjectives()

@@ -439,6 +439,7 @@ public class main : MonoBehaviour
         }
 
         Gravity();
+        resumeGameAfterPause();
 
         #endregion
 

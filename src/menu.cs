@@ -654,6 +654,8 @@ public class menu : MonoBehaviour
 			GameObject.Find("settings_button").renderer.enabled=true;
 			GameObject.Find("MoreApps").collider.enabled=true;
 			GameObject.Find("settings_button").collider.enabled=true;
+			GameObject.Find("Info").renderer.enabled=true;
+			GameObject.Find("Info").collider.enabled=true;
             
             mainButtons.animation.Play("mainMenu_In");
             infoObj.transform.Find("cont").animation.Play("content_Out");
