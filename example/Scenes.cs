@@ -70,7 +70,8 @@ namespace Example
             Transform buttons = Obj("MainButtons", null, 0, -0.1f).transform;
             buttons.gameObject.AddComponent<Animation>();
             Button("Play", buttons, -250, 500, 16, 16, "Play");
-            Button("settings_button", buttons, -150, 500, 16, 16, "Settings");
+            Button("Settings", buttons, -150, 500, 16, 16, "Settings");
+            Button("settings_button", buttons, -150, 460, 16, 16, "Settings");
             Button("Info", buttons, -50, 500, 16, 16, "Info");
             Button("Store", buttons, 50, 500, 16, 16, "Store");
             Button("Scores", buttons, 150, 500, 16, 16, "Scores");
