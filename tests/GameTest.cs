@@ -45,11 +45,13 @@ public abstract class GameTest : IDisposable
         Run("tap Play", "wait 8");
     }
 
-    /// <summary>Frames until the game-over board has flown in.</summary>
-    protected void UntilGameOver()
+    /// <summary>Frames until the game-over board has flown in; gives what was printed meanwhile.</summary>
+    protected string UntilGameOver()
     {
+        int from = output.GetStringBuilder().Length;
         for (int frames = 0; frames < 60 * 200 && !(Find("overBoard").activeInHierarchy && Find("overBoard").GetComponent<PauseMenuIn>().animationStart == 0); frames++)
             Engine.Frame();
         Assert.True(Find("overBoard").activeInHierarchy);
+        return output.ToString().Substring(from);
     }
 }
