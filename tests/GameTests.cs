@@ -36,10 +36,14 @@ public class GameTests : GameTest
     public void CountdownRaisesTheHandlerShowsTheLevelStartsTheTimerAndTipsOnce()
     {
         Host.Start();
-        Run("tap Play", "wait 2.5");
-        Assert.Equal(1, Count("Counter"));
+        Run("tap Play", "wait 2.7");
         Assert.Equal("  LEVEL 1", Text("levelText"));
-        Run("wait 4.2");
+        for (int second = 0; second < 3; second++)
+        {
+            Run("wait 1");
+            Assert.Same(Game.sprites[second], Find("Counter").renderer.material.mainTexture);
+        }
+        Run("wait 1");
         Assert.Equal(0, Count("Counter"));
         Assert.True(Game.handler.transform.localEulerAngles.x > -10);
         Assert.StartsWith("0:", Text("timeText"));

@@ -39,6 +39,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             QualitySettings.level = 0;
             Input.touches = new Touch[0];
+            Input.SetTouches();
         }
 
         /// <summary>Takes an object out of the scene, as a prefab the host keeps for Instantiate.</summary>
@@ -59,7 +60,7 @@ namespace UnityEngine
 
         internal static GameObject Copy(GameObject source, Transform parent)
         {
-            GameObject copy = new GameObject(source.name + (parent == null ? "(Clone)" : string.Empty), true);
+            GameObject copy = new GameObject(source.name + (parent == null ? "(Clone)" : string.Empty));
             copy.tag = source.tag;
             copy.activeSelf_ = source.activeSelf_;
             copy.transform.localPosition = source.transform.localPosition;
@@ -84,7 +85,6 @@ namespace UnityEngine
 
         static void Wake(GameObject g)
         {
-            g.awoken = true;
             foreach (Behaviour b in g.components.OfType<Behaviour>().ToArray())
             {
                 if (b.destroyed || g.destroyed || !g.activeInHierarchy) continue;

@@ -56,7 +56,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf_ = true, kept, inScene, awoken;
+        internal bool activeSelf_ = true, kept, inScene;
         public readonly Transform transform;
 
         public GameObject() : this("New Game Object") { }
@@ -66,13 +66,6 @@ namespace UnityEngine
             transform = new Transform();
             Attach(transform);
             Engine.Add(this);
-        }
-        internal GameObject(string name, bool inScene)
-        {
-            this.name = name;
-            transform = new Transform();
-            Attach(transform);
-            if (inScene) Engine.Add(this);
         }
 
         internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
