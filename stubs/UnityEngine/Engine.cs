@@ -77,12 +77,6 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>An object put into the running scene: Awake and OnEnable for it and its children.</summary>
-        internal static void Enter(GameObject g)
-        {
-            foreach (GameObject part in Tree(g).Where(p => p.activeInHierarchy).ToArray()) Wake(part);
-        }
-
         static void Wake(GameObject g)
         {
             foreach (Behaviour b in g.components.OfType<Behaviour>().ToArray())
@@ -101,6 +95,7 @@ namespace UnityEngine
             if (b.enabled) Call(b, "OnEnable", null);
         }
 
+        /// <summary>An object that enters the running scene or becomes active: Awake and OnEnable for it and its children.</summary>
         internal static void Activated(GameObject g)
         {
             if (loading || !g.inScene) return;

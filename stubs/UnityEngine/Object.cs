@@ -42,7 +42,7 @@ namespace UnityEngine
             GameObject copy = Engine.Copy(source, null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            Engine.Enter(copy);
+            Engine.Activated(copy);
             return original is Component ? copy.GetComponent(original.GetType()) : copy;
         }
 
