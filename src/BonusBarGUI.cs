@@ -68,6 +68,7 @@ public class BonusBarGUI : MonoBehaviour
 	{
 		m_goDown = true;
 		m_disappear = false;
+		m_parentRect = new Rect(0, -m_bonusTexture.height * m_scrRatio, Screen.width, Screen.height);
 		audio.PlayOneShot(m_objsSound);
 		coroutineStarted = false;
 		increased = false;
@@ -84,7 +85,7 @@ public class BonusBarGUI : MonoBehaviour
 		TextMesh pointsLCD = GameObject.Find("totalPoints").GetComponent<TextMesh>();
 		bool highscoreneedschange = false;
 		// Decided before counting, so the high-score display follows only when the final total
-		// beats the stored high.
+		// beats the stored high, and only once the running score has passed it.
 		if((advanced + main.score) > PlayerPrefs.GetInt("high"))
 		{
 			highscoreneedschange = true;
@@ -103,7 +104,7 @@ public class BonusBarGUI : MonoBehaviour
 				points ++;
 				pointsLCD.text = points + string.Empty;
 				scoreLCD.text = main.score + string.Empty;
-				if(highscoreneedschange)
+				if(highscoreneedschange && main.score > PlayerPrefs.GetInt("high"))
 				{
 					highScoreLCD.text = main.score + string.Empty;
 				}

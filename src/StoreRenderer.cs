@@ -1351,7 +1351,9 @@ public class StoreRenderer : MonoBehaviour
 						  	}
 						}else 
 						{
-						  PlayerPrefs.SetInt(CURRENT_THEME, 0);
+						  PlayerPrefs.SetInt(CURRENT_THEME + currentTheme.ToString(),0);
+						  currentTheme = 0;
+						  PlayerPrefs.SetInt(CURRENT_THEME + currentTheme.ToString(), 1);
 						  PlayerPrefs.SetInt(THEME + 0, 1);
 						 
 						}
@@ -1592,7 +1594,7 @@ public class StoreRenderer : MonoBehaviour
 				float frameVelocity = Mathf.Lerp(m_scrollVelocity, 0.0f, t);
 				m_scrollPos.y += frameVelocity * Time.deltaTime;
 			
-				if( t >= 0.5f )
+				if( t >= 1.0f )
 				{
 					m_scrollVelocity = 0.0f;
 				}
@@ -1633,7 +1635,7 @@ public class StoreRenderer : MonoBehaviour
 				float frameVelocity = Mathf.Lerp(m_scrollVelocity, 0.0f, t);
 				m_scrollPosOfStore.y += frameVelocity * Time.deltaTime;
 			
-				if( t >= 0.5f )
+				if( t >= 1.0f )
 				{
 					m_scrollVelocity = 0.0f;
 				}

@@ -260,7 +260,7 @@ public class StoreRendererInGameOver : MonoBehaviour
         DetectPlatform();
         storeCloseButton.transform.localScale = new Vector3(storeCloseButton.transform.localScale.x, 
                                                             0.07994011f, 
-                                                            storeCloseButton.transform.localScale.y);
+                                                            storeCloseButton.transform.localScale.z);
         
         storeCloseButton.transform.localPosition = new Vector3(storeCloseButton.transform.localPosition.x, 
                                                                0.7611779f, 
@@ -1351,7 +1351,9 @@ public class StoreRendererInGameOver : MonoBehaviour
                     {
                         if(ii == 0)
                         {
-                            PlayerPrefs.SetInt(CURRENT_THEME, 0);
+                            PlayerPrefs.SetInt(CURRENT_THEME + currentTheme, 0);
+                            currentTheme = 0;
+                            PlayerPrefs.SetInt(CURRENT_THEME + currentTheme, 1);
                             PlayerPrefs.SetInt(THEME + 0, 1);
                         }
                         else if(totalPoints >= 15000)
@@ -1600,7 +1602,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                     float frameVelocity = Mathf.Lerp(m_scrollVelocity, 0, t);
                     m_scrollPos.y += frameVelocity * Time.deltaTime;
 
-                    if (t >= m_inertiaDuration)
+                    if (t >= 1.0f)
                     {
                         m_scrollVelocity = 0.0f;
                     }
@@ -1642,7 +1644,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                     float frameVelocity = Mathf.Lerp(m_scrollVelocity, 0, t);
                     m_scrollPosOfStore.y += frameVelocity * Time.deltaTime;
                     
-                    if (t >= m_inertiaDuration)
+                    if (t >= 1.0f)
                     {
                         m_scrollVelocity = 0.0f;
                     }

@@ -810,6 +810,7 @@ public class main : MonoBehaviour
 
             time = time - Time.deltaTime;
         }
+        if (level != 1)
         {
             var gameObject = GameObject.Find("nullCollider");
             BoxCollider collider = (BoxCollider)gameObject.collider;
@@ -1497,7 +1498,7 @@ public class main : MonoBehaviour
                         balls[i].gameObject.GetComponent<Ball>().ShootedInTimer = false;
                     }
                     balls[i].gameObject.GetComponent<Ball>().Thrown = true;
-                    BallShoot(balls[i].gameObject, Input.GetTouch(Input.touchCount - i - 1).position, speed, i);
+                    BallShoot(balls[i].gameObject, Input.GetTouch(i).position, speed, i);
                 }
 
                 balls[i] = null;

@@ -127,8 +127,8 @@ public class menu : MonoBehaviour
 
         Time.timeScale=1;
         storeObject.transform.localScale = new Vector3(storeObject.transform.localScale.x, 3.961643f, storeObject.transform.localScale.z);
-        // Persists defaults and the graphics level on first run. gameGraphicsMode is 0 here until
-        // chosen, so quality is reset to level 0 on every menu load.
+        // Persists defaults and the graphics level on first run. gameGraphicsMode is the stored
+        // choice, 0 until one is made.
         SaveSettings();
         Resources.UnloadUnusedAssets();
         
@@ -344,6 +344,7 @@ public class menu : MonoBehaviour
 
     void initGraphics()
     {
+        gameGraphicsMode=PlayerPrefs.GetInt("graphics");
     }
     
     void Update()

@@ -68,6 +68,25 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void AShotFollowsTheFingerThatLiftsWhileAnotherRests()
+    {
+        StartGame();
+        Run("exit nullCollider ball#1");
+        GameObject ball = Host.Find("ball#1");
+        Vector2 from = Host.ScreenPoint(ball), resting = new Vector2(600, 100);
+        TwoFingers(TouchPhase.Began, from, resting);
+        for (int step = 1; step <= 5; step++) TwoFingers(TouchPhase.Moved, new Vector2(from.x + (320 - from.x) * step / 5, from.y + (900 - from.y) * step / 5), resting);
+        TwoFingers(TouchPhase.Ended, new Vector2(320, 900), resting);
+        Assert.Equal(90f, ball.rigidbody.velocity.y, 0);
+    }
+
+    static void TwoFingers(TouchPhase phase, Vector2 at, Vector2 resting)
+    {
+        Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = at }, new Touch { fingerId = 1, phase = TouchPhase.Stationary, position = resting });
+        Engine.Frame();
+    }
+
+    [Fact]
     public void ABallStillInTheHolderCannotBeThrown()
     {
         StartGame();
@@ -167,11 +186,13 @@ public class GameTests : GameTest
     public void EnoughBasketsStartTheNextLevelWorthMore()
     {
         StartGame();
+        float nullZ = Find("nullCollider").transform.localPosition.z;
         Drops(3);
         Run("wait 31.5");
         Assert.Equal(2, Game.level);
         Run("wait 5");
         Assert.Equal("  LEVEL 2", Text("levelText"));
+        Assert.Equal(nullZ + 15, Find("nullCollider").transform.localPosition.z);
         Drops(1);
         Assert.Equal("5", Text("score"));
         Drops(2);

@@ -71,6 +71,9 @@ public class MenuTests : GameTest
         Assert.Equal("2", Pref("graphics"));
         Assert.Equal(2, QualitySettings.GetQualityLevel());
         Assert.False(Find("SettingsBoard").activeInHierarchy);
+        Host.Start();
+        Assert.Equal("2", Pref("graphics"));
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
     }
 
     [Fact]
