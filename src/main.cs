@@ -349,10 +349,10 @@ public class main : MonoBehaviour
         float z_offset = 18;
 
         GameObject backCollider = GameObject.FindGameObjectWithTag("backCollider1");
-        GameObject _2backCollider = GameObject.FindGameObjectWithTag("backCollider2");
+        GameObject backCollider2 = GameObject.FindGameObjectWithTag("backCollider2");
 
         backCollider.transform.position = new Vector3(backCollider.transform.position.x, backCollider.transform.position.y, backCollider.transform.position.z + z_offset);
-        _2backCollider.transform.position = new Vector3(_2backCollider.transform.position.x, _2backCollider.transform.position.y, _2backCollider.transform.position.z + z_offset);
+        backCollider2.transform.position = new Vector3(backCollider2.transform.position.x, backCollider2.transform.position.y, backCollider2.transform.position.z + z_offset);
 
         InitStartBall();
 
@@ -406,7 +406,7 @@ public class main : MonoBehaviour
                 // Counter values 2 to 5 pick sprites[0] to sprites[3]. When the value reaches 6
                 // the countdown ends and the normal time scale comes back.
                 counter.renderer.material.mainTexture = sprites[pauseNumbersCounter - 2];
-                counter.transform.localScale = new Vector3(soccerBallSize,soccerBallSize,soccerBallSize);
+                counter.transform.localScale = new Vector3(10f, 10f, 10f);
                 pauseNumbersCounter++;
                 if (pauseNumbersCounter >= 6)
                 {
@@ -627,7 +627,7 @@ public class main : MonoBehaviour
         int ballsLeftCount = ballCount % 5;
         int shadowsCounter = 0;
         int ballsPerRow = 5;
-        float ballsRowDeltaY = soccerBallSize;
+        float ballsRowDeltaY = 10;
         for (int i = 0; i < ballsRowCount; i++)
         {
             for (int j = 0; j < ballsPerRow; j++) {
@@ -713,7 +713,7 @@ public class main : MonoBehaviour
             // rises.
             yield return new WaitForSeconds(1 * gameSpeed);
             counter.renderer.material.mainTexture = sprites[i - 1];
-            counter.transform.localScale = new Vector3(soccerBallSize,soccerBallSize,soccerBallSize);
+            counter.transform.localScale = new Vector3(10f, 10f, 10f);
         }
 
         Destroy(counter);
@@ -853,10 +853,10 @@ public class main : MonoBehaviour
             // PingPong over 0 to 20, minus 10, sweeps the basket between x -10 and x 10. At
             // basketSpeed 10 that is one sweep every 2 seconds of game time. The fireworks follow
             // the basket.
-            float z = Mathf.PingPong(Time.time * basketSpeed, 20);
-            z = z - soccerBallSize;
-            basket.transform.position = new Vector3(z, basket.transform.position.y, basket.transform.position.z);
-            fireworksEmitter.transform.position = new Vector3(z, basket.transform.position.y, basket.transform.position.z);
+            float x = Mathf.PingPong(Time.time * basketSpeed, 20);
+            x = x - 10;
+            basket.transform.position = new Vector3(x, basket.transform.position.y, basket.transform.position.z);
+            fireworksEmitter.transform.position = new Vector3(x, basket.transform.position.y, basket.transform.position.z);
         }
 
     }
@@ -867,10 +867,10 @@ public class main : MonoBehaviour
         {
             // Basket2 clears basketMove, so the two motions never run in the same frame.
             basketMove = false;
-            float z = Mathf.PingPong(Time.time * basketSpeed2, 20);
-            z = z - soccerBallSize;
-            basket.transform.position = new Vector3(z, basket.transform.position.y, basket.transform.position.z);
-            fireworksEmitter.transform.position = new Vector3(z, basket.transform.position.y, basket.transform.position.z);
+            float x = Mathf.PingPong(Time.time * basketSpeed2, 20);
+            x = x - 10;
+            basket.transform.position = new Vector3(x, basket.transform.position.y, basket.transform.position.z);
+            fireworksEmitter.transform.position = new Vector3(x, basket.transform.position.y, basket.transform.position.z);
         }
 
 
@@ -1060,15 +1060,15 @@ public class main : MonoBehaviour
         // totalGameScore is overwritten with the session score and saved as "totalscore". It is
         // separate from the "totalpoints" running total.
         totalGameScore = localScore;
-        int temp = 2; //skipping 2 Achievements because these index relates to first 2 achievements which are game share once
+        int achievementIndex = 2; //skipping 2 Achievements because these index relates to first 2 achievements which are game share once
 
         for (int i = 0; i < scorePointAchievementsArray.Length; i++)
         {
             // Thresholds map to achievement indexes 2 to 9. A stored total of 1200 completes
             // indexes 2, 3 and 4 (100, 500 and 1000) again on every hit.
             if (PlayerPrefs.GetInt("totalpoints", 0) >= scorePointAchievementsArray[i])
-                achievementsManager.CompletAchievementAtIndex(temp);
-            temp++;
+                achievementsManager.CompletAchievementAtIndex(achievementIndex);
+            achievementIndex++;
         }
 
         PlayerPrefs.SetInt("totalscore", totalGameScore);
@@ -1180,7 +1180,7 @@ public class main : MonoBehaviour
         // The leaderboard score is only sent when the player is signed in to Play Games.
         if (PlayGameServices.isSignedIn())
         {
-            PlayGameServices.submitScore(PlayGameServices.s_leaderBoardID, (long) score);
+            PlayGameServices.submitScore(PlayGameServices.s_leaderBoardID, score);
         }
 
         basketMove = false;
@@ -1354,7 +1354,7 @@ public class main : MonoBehaviour
             GameObject GBoard = GameObject.Find("GBoard");
             // The friends score overlay is only hidden when the friends retriever on GBoard is
             // enabled.
-            if (!!GBoard && GBoard.GetComponent<GameCenterFriendsRetriver>().enabled)
+            if (GBoard && GBoard.GetComponent<GameCenterFriendsRetriver>().enabled)
             {
                 GameCenterFriendsRetriver.HideScoreRender();
             }
@@ -1381,7 +1381,7 @@ public class main : MonoBehaviour
             PlaySound("menu", null, 100);
             pauseBoard.SetActive(false);
             GameObject GBoard = GameObject.Find("GBoard");
-            if (!!GBoard && GBoard.GetComponent<GameCenterFriendsRetriver>().enabled)
+            if (GBoard && GBoard.GetComponent<GameCenterFriendsRetriver>().enabled)
             {
                 GameCenterFriendsRetriver.HideScoreRender();
             }
@@ -1781,7 +1781,6 @@ public class main : MonoBehaviour
         // point equals that position, Normalize returns a zero vector and the ball only gets the
         // fixed forward speed of 32.
         Vector3 derection = (dir - lastPositionsArray[i]);
-        derection = new Vector3(derection.x, derection.y, derection.z);
 
         if (Input.touchCount == 1)
         {
@@ -1791,12 +1790,6 @@ public class main : MonoBehaviour
             {
                 derection = new Vector3(derection.x / 3, derection.y, derection.z);
             }
-        }
-
-
-        else
-        {
-            derection = new Vector3(derection.x, derection.y, derection.z);
         }
 
         derection = Vector3.Normalize(derection);
