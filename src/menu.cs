@@ -247,7 +247,7 @@ public class menu : MonoBehaviour
     void Init()
     {
         initGraphics();
-		GameObject gameO=GameObject.Find("Menu").gameObject;
+		GameObject menuObj=GameObject.Find("Menu").gameObject;
         GameObject buttonHolder=GameObject.Find("MenuBtn").gameObject;
 		GameObject moreApp=GameObject.Find("MoreApps").gameObject;
 		GameObject settingsB=GameObject.Find("settings_button").gameObject;
@@ -261,14 +261,14 @@ public class menu : MonoBehaviour
         GameObject closeInfoB = GameObject.Find("infoClose").gameObject;
 
         //init background
-		gameO.transform.localScale = camera.ViewportToWorldPoint(new Vector3(1.0f,1.0f,10.0f+camera.nearClipPlane));
-        buttonHolder.transform.localScale=new Vector3(gameO.transform.localScale.x,gameO.transform.localScale.x,1f);
+		menuObj.transform.localScale = camera.ViewportToWorldPoint(new Vector3(1.0f,1.0f,10.0f+camera.nearClipPlane));
+        buttonHolder.transform.localScale=new Vector3(menuObj.transform.localScale.x,menuObj.transform.localScale.x,1f);
         // The z offsets (-3.1, -3.11) put the panels in front of the background, so raycasts hit
         // the panels first.
-        buttonHolder.transform.position=new Vector3(gameO.transform.position.x,gameO.transform.position.y,gameO.transform.position.z-3.1f);
+        buttonHolder.transform.position=new Vector3(menuObj.transform.position.x,menuObj.transform.position.y,menuObj.transform.position.z-3.1f);
 		
-		infoObj.transform.localScale=new Vector3(gameO.transform.localScale.x,gameO.transform.localScale.x,1f);
-        infoObj.transform.position=new Vector3(gameO.transform.position.x,gameO.transform.position.y,gameO.transform.position.z-3.11f);
+		infoObj.transform.localScale=new Vector3(menuObj.transform.localScale.x,menuObj.transform.localScale.x,1f);
+        infoObj.transform.position=new Vector3(menuObj.transform.position.x,menuObj.transform.position.y,menuObj.transform.position.z-3.11f);
 
         if (isIphone5())
         {
@@ -280,18 +280,18 @@ public class menu : MonoBehaviour
             settingsB.transform.localPosition = buttonSettingsPos;
         }
 		
-        scoresObj.transform.localScale=new Vector3(gameO.transform.localScale.x,gameO.transform.localScale.y,1f);
-        scoresObj.transform.position=new Vector3(scoresObj.transform.position.x,scoresObj.transform.position.y,gameO.transform.position.z-3.11f);
+        scoresObj.transform.localScale=new Vector3(menuObj.transform.localScale.x,menuObj.transform.localScale.y,1f);
+        scoresObj.transform.position=new Vector3(scoresObj.transform.position.x,scoresObj.transform.position.y,menuObj.transform.position.z-3.11f);
 
 
-		settingObj.transform.localScale=new Vector3(gameO.transform.localScale.x,gameO.transform.localScale.x,1f);
-        settingObj.transform.position=new Vector3(gameO.transform.position.x,gameO.transform.position.y,gameO.transform.position.z-3.11f);
+		settingObj.transform.localScale=new Vector3(menuObj.transform.localScale.x,menuObj.transform.localScale.x,1f);
+        settingObj.transform.position=new Vector3(menuObj.transform.position.x,menuObj.transform.position.y,menuObj.transform.position.z-3.11f);
 		
-		storeObject.transform.localScale=new Vector3(gameO.transform.localScale.x,gameO.transform.localScale.x,1f);
-		storeObject.transform.position=new Vector3(gameO.transform.position.x,gameO.transform.position.y,gameO.transform.position.z-3.11f);
+		storeObject.transform.localScale=new Vector3(menuObj.transform.localScale.x,menuObj.transform.localScale.x,1f);
+		storeObject.transform.position=new Vector3(menuObj.transform.position.x,menuObj.transform.position.y,menuObj.transform.position.z-3.11f);
 
-		loadObj.transform.localScale=new Vector3(gameO.transform.localScale.x,gameO.transform.localScale.x,1f);
-        loadObj.transform.position=new Vector3(gameO.transform.position.x,gameO.transform.position.y,gameO.transform.position.z-3.11f);
+		loadObj.transform.localScale=new Vector3(menuObj.transform.localScale.x,menuObj.transform.localScale.x,1f);
+        loadObj.transform.position=new Vector3(menuObj.transform.position.x,menuObj.transform.position.y,menuObj.transform.position.z-3.11f);
 
 		//init score table
 		scoreText=GameObject.Find("highscore").gameObject.GetComponent<TextMesh>();
@@ -386,11 +386,10 @@ public class menu : MonoBehaviour
 			if(mouseScreenPosx<=70.2)
 				mouseScreenPosx=70.2f;
 			
-			float sliderValue = soundSliderThumb.transform.localPosition.x;
             // Maps the clamped offset to thumb x: 70.2 gives (70.2-40.2)*0.0015 = 0.045, 370 gives
             // 0.4947. The thumb position is stored separately so the slider can be restored on the
             // next load.
-            sliderValue = (mouseScreenPosx - 40.2f) * 0.0015f;
+			float sliderValue = (mouseScreenPosx - 40.2f) * 0.0015f;
 			soundSliderThumb.transform.localPosition=new Vector3(sliderValue,soundSliderThumb.transform.localPosition.y,soundSliderThumb.transform.localPosition.z);
             // Volume is twice the thumb offset past 0.0453. At the left clamp this is
             // 2*(0.045-0.0453), a tiny negative value that AudioSource clamps to zero. At the
@@ -422,8 +421,7 @@ public class menu : MonoBehaviour
 			if(mouseScreenPosx<=70.2)
 				mouseScreenPosx=70.2f;
 			
-			float sliderValue = musicSliderThumb.transform.localPosition.x;
-            sliderValue = (mouseScreenPosx - 40.2f) * 0.0015f;
+			float sliderValue = (mouseScreenPosx - 40.2f) * 0.0015f;
 			musicSliderThumb.transform.localPosition=new Vector3(sliderValue,musicSliderThumb.transform.localPosition.y,musicSliderThumb.transform.localPosition.z);
             musicsSliderValue = 2f * (sliderValue - 0.0453f);
 			GameObject.Find("PlayMainMenuSound").audio.volume=musicsSliderValue;
@@ -517,17 +515,17 @@ public class menu : MonoBehaviour
 		{			
             // Dispatch here uses the tag, while GetSlidersRay and the TipOn check in Settings use
             // the object name. Renaming or retagging an object changes which path sees it.
-            string collisionObjectName=hit.collider.gameObject.tag;
+            string collisionObjectTag=hit.collider.gameObject.tag;
 			
 			// Tags in this list are handled in place by Settings. Every other tag goes to
 			// LoadCond, which ignores tags it does not recognise.
-			if(collisionObjectName!="Music" && collisionObjectName!="Sound" && collisionObjectName!="TipOn" && collisionObjectName!="TipOff" && collisionObjectName!="news" && collisionObjectName!="rate" && collisionObjectName!="more" && collisionObjectName!="graphics_low" && collisionObjectName!="graphics_medium" && collisionObjectName!="graphics_high" && collisionObjectName!="thumb_sound" && collisionObjectName!="thumb_music" && collisionObjectName!= "GoToObjectives" && collisionObjectName!= "GoToStore" && collisionObjectName!= "GoToPoint")
+			if(collisionObjectTag!="Music" && collisionObjectTag!="Sound" && collisionObjectTag!="TipOn" && collisionObjectTag!="TipOff" && collisionObjectTag!="news" && collisionObjectTag!="rate" && collisionObjectTag!="more" && collisionObjectTag!="graphics_low" && collisionObjectTag!="graphics_medium" && collisionObjectTag!="graphics_high" && collisionObjectTag!="thumb_sound" && collisionObjectTag!="thumb_music" && collisionObjectTag!= "GoToObjectives" && collisionObjectTag!= "GoToStore" && collisionObjectTag!= "GoToPoint")
 			{	
-				StartCoroutine(LoadCond(collisionObjectName));
+				StartCoroutine(LoadCond(collisionObjectTag));
 			}
 			else
 			{
-				Settings(collisionObjectName,hit);
+				Settings(collisionObjectTag,hit);
 			}//if
 		
 			hit=new RaycastHit();
