@@ -240,18 +240,18 @@ public class StoreRenderer : MonoBehaviour
 		DetectPlatform();
         btn.transform.localScale = new Vector3(btn.transform.localScale.x, 0.06952059f, btn.transform.localScale.z);
         btn.transform.localPosition = new Vector3(btn.transform.localPosition.x, 0.7611779f, btn.transform.localPosition.z);
-        if ((!PlayerPrefs.HasKey("currentballindex_" + 0.ToString())) && (!PlayerPrefs.HasKey("curgamemode_" + 0.ToString())) && (!PlayerPrefs.HasKey("boughtball_" + 0.ToString()))
-            && (!PlayerPrefs.HasKey("gamemodeisavailable_" + 0.ToString())) && (!PlayerPrefs.HasKey(BOUGHT_BALL_COUNT)) && (!PlayerPrefs.HasKey(BOUGHT_WALLPAPER_COUNT))
-            && (!PlayerPrefs.HasKey(LARGE_BASKET)) && (!PlayerPrefs.HasKey("current_theme" + 0.ToString())))
+        if ((!PlayerPrefs.HasKey(CURRENT_BALL_INDEX + 0.ToString())) && (!PlayerPrefs.HasKey(CURRENT_GAME_MODE + 0.ToString())) && (!PlayerPrefs.HasKey(BOUGHT_BALL + 0.ToString()))
+            && (!PlayerPrefs.HasKey(GAME_MODE_IS_AVAILABLE + 0.ToString())) && (!PlayerPrefs.HasKey(BOUGHT_BALL_COUNT)) && (!PlayerPrefs.HasKey(BOUGHT_WALLPAPER_COUNT))
+            && (!PlayerPrefs.HasKey(LARGE_BASKET)) && (!PlayerPrefs.HasKey(CURRENT_THEME + 0.ToString())))
         {
-            PlayerPrefs.SetInt("currentballindex_" + 0.ToString(), 1);
-            PlayerPrefs.SetInt("curgamemode_" + 0.ToString(), 1);
-            PlayerPrefs.SetInt("boughtball_" + 0.ToString(), 1);
-            PlayerPrefs.SetInt("gamemodeisavailable_" + 0.ToString(), 1);
+            PlayerPrefs.SetInt(CURRENT_BALL_INDEX + 0.ToString(), 1);
+            PlayerPrefs.SetInt(CURRENT_GAME_MODE + 0.ToString(), 1);
+            PlayerPrefs.SetInt(BOUGHT_BALL + 0.ToString(), 1);
+            PlayerPrefs.SetInt(GAME_MODE_IS_AVAILABLE + 0.ToString(), 1);
             PlayerPrefs.SetInt(BOUGHT_BALL_COUNT, 0);
             PlayerPrefs.SetInt(BOUGHT_WALLPAPER_COUNT, 0);
             PlayerPrefs.SetInt(LARGE_BASKET, 0);
-            PlayerPrefs.SetInt("current_theme" + 0.ToString(), 1);
+            PlayerPrefs.SetInt(CURRENT_THEME + 0.ToString(), 1);
             PlayerPrefs.SetInt(THEME + 0.ToString(), 1);
             PlayerPrefs.SetInt(LARGE_BASKET_CHOSEN, 0);
         }
@@ -571,7 +571,6 @@ public class StoreRenderer : MonoBehaviour
 		{
             storeListRecived = true;
 
-            string allStr = string.Empty;
             for (int i = 0; i < skus.Count; i++)
             {
                 m_prodList.Add(skus[i]);
@@ -612,7 +611,6 @@ public class StoreRenderer : MonoBehaviour
 					}
 					PlayerPrefs.SetInt(BOUGHT_BALL + currentBallIndex, 1);
 					
-					int boughtBallCount = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
 					boughtBallsCount++;
 					switch(boughtBallsCount)
 					{
@@ -639,7 +637,6 @@ public class StoreRenderer : MonoBehaviour
 						}
 						PlayerPrefs.SetInt(BOUGHT_BALL + currentBallIndex, 1);
 						
-						int boughtBallCount = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
 						boughtBallsCount++;
 						switch(boughtBallsCount)
 						{
@@ -703,7 +700,6 @@ public class StoreRenderer : MonoBehaviour
 			string gameObjectName = this.gameObject.name;
 			NativePlugin.MessageBox(gameObjectName, "Purchase completed successfully", "You have new Ball", "Done", "");
 			
-			int boughtBallCount = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
 			boughtBallsCount++;
 			switch(boughtBallsCount)
 			{
@@ -745,7 +741,6 @@ public class StoreRenderer : MonoBehaviour
 			string gameObjectName = this.gameObject.name;
 			NativePlugin.MessageBox(gameObjectName, "Purchase completed successfully", "You have new Ball", "Done", "");
 			
-			int boughtBallCount = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
 			boughtBallsCount++;
 			switch(boughtBallsCount)
 			{
@@ -805,17 +800,17 @@ public class StoreRenderer : MonoBehaviour
 		{
             //update point store
 			int point = PlayerPrefs.GetInt(TOTAL_POINTS, 0);
-			int tmp = 0;
+			int returningPointsAmount = 0;
 			for(int i=0; i<m_inAppIds.Length; i++)
 			{
 				if(purchase.productId == m_inAppIds[i])
 				{
-					tmp = (int)m_inappValues[i];
+					returningPointsAmount = m_inappValues[i];
 					break;
 				}
 			}
 			
-			int newPointValue = point + tmp;
+			int newPointValue = point + returningPointsAmount;
 			PlayerPrefs.SetInt(TOTAL_POINTS, newPointValue);
 			totalPoints = newPointValue;
 			
@@ -853,7 +848,7 @@ public class StoreRenderer : MonoBehaviour
 		float rectPosX = Screen.width / 2.0f - rectWidth / 2;
 		float rectPosY = Screen.height / 2.0f + rectHeight / 2;
 		
-		Rect rect = new Rect(rectPosX, rectPosY - base.transform.position.y * 50 * screenRatio, rectWidth, rectHeight);
+		Rect rect = new Rect(rectPosX, rectPosY - transform.position.y * 50 * screenRatio, rectWidth, rectHeight);
 		GUI.Label(rect, storeMenuLoaded ? string.Empty : "Loading Data...", fontStyle);
 		
 		renderObjectivesTab();
@@ -989,8 +984,8 @@ public class StoreRenderer : MonoBehaviour
 			float _XOffset = 150 * screenRatio;
 			float _YOffset = 134 * screenRatioY;
 			
-			float _TmpXOffset = 80 * screenRatio;
-			float _TmpYOffset = 80 * screenRatioY;
+			float ballButtonWidth = 80 * screenRatio;
+			float ballButtonHeight = 80 * screenRatioY;
 
             int k = 0;
 			
@@ -1045,7 +1040,7 @@ public class StoreRenderer : MonoBehaviour
 				}
 
                 GUI.DrawTexture(new Rect(ballsXPos, ballsYPos, ballsArray[i].width * screenRatio, ballsArray[i].height * screenRatioY), ballsArray[i]);
-				if(GUI.Button(new Rect(ballsXPos, ballsYPos, _TmpXOffset * 1, _TmpYOffset * 1), "", logoGuiStyle))
+				if(GUI.Button(new Rect(ballsXPos, ballsYPos, ballButtonWidth, ballButtonHeight), "", logoGuiStyle))
 				{
 					int ballValue;
 					
@@ -1061,7 +1056,6 @@ public class StoreRenderer : MonoBehaviour
 						
 						GUI.DrawTexture(new Rect(i * ballsXPos - bcHorOffSet / 2, ballsYPos - bcVerOffSet, bcWidth, bcHeight), buttonBcTexture);
 					
-						int boughtBallCount = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
 						boughtBallsCount++;
 						switch(boughtBallsCount)
 						{
@@ -1096,8 +1090,7 @@ public class StoreRenderer : MonoBehaviour
 				}
 				if(PlayerPrefs.GetInt(BOUGHT_BALL + i.ToString()) == 0)
 				{
-					string s = ballPointsArray[i];
-					GUI.Label(new Rect(priceXPos, priceYPos, priceWidth, priceHeight), s, littleFontStyle);
+					GUI.Label(new Rect(priceXPos, priceYPos, priceWidth, priceHeight), ballPointsArray[i], littleFontStyle);
 					
 					GUI.DrawTexture(new Rect(ballsXPos + (bcWidth / 2) + 1.5f * bcHorOffSet, ballsYPos - bcVerOffSet, 20 * screenRatio, 20 * screenRatioY), ballIsClosed);
 				}
@@ -1231,7 +1224,7 @@ public class StoreRenderer : MonoBehaviour
 					GUI.Label(new Rect (wallXPos, wallYPos + actionBtnBcVerOffset, actionBtnBcWidth, actionBtnBcHeight), "SAVE", littleFontStyle);
 				}
 				
-				GUI.DrawTexture(new Rect(wallXPos, wallYPos, blX * 1, blY * 1), openedWallpapersArray[i]);
+				GUI.DrawTexture(new Rect(wallXPos, wallYPos, blX, blY), openedWallpapersArray[i]);
 				if(GUI.Button(new Rect(wallXPos, wallYPos, blX, blY), "", logoGuiStyle))
 				{
 					if(PlayerPrefs.GetInt(WALLPAPER + i.ToString()) == 0)
@@ -1321,7 +1314,7 @@ public class StoreRenderer : MonoBehaviour
 				if(PlayerPrefs.GetInt(THEME + i.ToString()) == 0)
 				{
 					GUI.DrawTexture(new Rect(themeOpenedXPos + SelThBW, themeOpenedYPos + SelThBH, thBHorOff, thBVerOff), ballIsClosed);
-					GUI.DrawTexture(new Rect(themeOpenedXPos, themeOpenedYPos, themeOpenedW * 1, themeOpenedH * 1), openedThemesArray[i]);
+					GUI.DrawTexture(new Rect(themeOpenedXPos, themeOpenedYPos, themeOpenedW, themeOpenedH), openedThemesArray[i]);
 				
 					if(GUI.Button(new Rect(themeOpenedXPos, themeOpenedYPos, themeOpenedW, themeOpenedH), "", logoGuiStyle))
 					{  
@@ -1364,7 +1357,7 @@ public class StoreRenderer : MonoBehaviour
 					}
 				}else 
 				{
-					GUI.DrawTexture(new Rect(themeOpenedXPos, themeOpenedYPos, themeOpenedW * 1, themeOpenedH * 1), openedThemesArray[i]);
+					GUI.DrawTexture(new Rect(themeOpenedXPos, themeOpenedYPos, themeOpenedW, themeOpenedH), openedThemesArray[i]);
 
 					if(GUI.Button(new Rect(themeOpenedXPos, themeOpenedYPos, themeOpenedW, themeOpenedH), "", logoGuiStyle))
 					{
@@ -1408,7 +1401,7 @@ public class StoreRenderer : MonoBehaviour
 				GUI.DrawTexture(new Rect(basketLX, basketYPos, stBX, stBH + (6 * screenRatioY)), buttonBcTexture);
 			}
 			
-			GUI.DrawTexture(new Rect(basketLX, basketYPos, spBH * 1, sBH * 1), smallBasketTexture);
+			GUI.DrawTexture(new Rect(basketLX, basketYPos, spBH, sBH), smallBasketTexture);
 			if(GUI.Button(new Rect(basketLX, basketYPos, spBH, sBH), "", logoGuiStyle))
 			{
 				PlayerPrefs.SetInt(LARGE_BASKET_CHOSEN, 0);
@@ -1421,7 +1414,7 @@ public class StoreRenderer : MonoBehaviour
 				GUI.DrawTexture(new Rect(basketLX, basketYPos, spBH, sBH + (6 * screenRatioY)), buttonBcTexture);
 			}
 			
-			GUI.DrawTexture(new Rect(basketLX, basketYPos + 6 * screenRatio, spBH * 1, sBH * 1), basketTexture);
+			GUI.DrawTexture(new Rect(basketLX, basketYPos + 6 * screenRatio, spBH, sBH), basketTexture);
 			if(GUI.Button(new Rect(basketLX, basketYPos, spBH, sBH), "", logoGuiStyle))
 			{
 				if(PlayerPrefs.GetInt(LARGE_BASKET) == 1)
@@ -1465,7 +1458,7 @@ public class StoreRenderer : MonoBehaviour
 			
 			float ResW = 128 * screenRatio;
 			float ResH = 128 * screenRatioY;
-			ResXOff = (Screen.width - restoreInappTexture.width * screenRatio * 1) / 2;
+			ResXOff = (Screen.width - restoreInappTexture.width * screenRatio) / 2;
 			
 			GUI.EndScrollView();
 			GUI.EndGroup();
