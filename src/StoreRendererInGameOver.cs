@@ -629,8 +629,6 @@ public class StoreRendererInGameOver : MonoBehaviour
         {
             storeListRecived = true;
             
-            String value = String.Empty;
-
             for (int jj = 0; jj < skus.Count; jj++)
             {
                 m_prodList.Add(skus[jj]); 
@@ -648,8 +646,8 @@ public class StoreRendererInGameOver : MonoBehaviour
                     if(m_prodList[ii].productId  == pointsInAppsIdsArray[jj])
                     {
                         pointsPricesArrayToSave[jj] = m_prodList[ii].price;
-                        poitsNameToSave[jj] = m_prodList[ii].title.Split(new char[] {'('})[0];
-                        String[] arr = m_prodList[ii].title.Split(new char[] {' '});
+                        poitsNameToSave[jj] = m_prodList[ii].title.Split('(')[0];
+                        String[] arr = m_prodList[ii].title.Split(' ');
                         m_inappValues[jj] = int.Parse(arr[0]);
                         break;
                     }
@@ -671,7 +669,6 @@ public class StoreRendererInGameOver : MonoBehaviour
                         continue;
 
                     PlayerPrefs.SetInt(BOUGHT_BALL + currentBallIndex, 1);
-                    int ballCont = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
                     boughtBallsCount++;
                     switch (boughtBallsCount) {
                     case 3:
@@ -696,7 +693,6 @@ public class StoreRendererInGameOver : MonoBehaviour
                         continue;
                     
                     PlayerPrefs.SetInt(BOUGHT_BALL + currentBallIndex, 1);
-                    int ballCont = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
                     boughtBallsCount++;
                     switch (boughtBallsCount) {
                     case 3:
@@ -761,7 +757,6 @@ public class StoreRendererInGameOver : MonoBehaviour
             
             NativePlugin.MessageBox(this.gameObject.name, "Purchase completed successfully", "You have new Ball", "Done", string.Empty);
             
-            int ballCont = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
             boughtBallsCount++;
             switch (boughtBallsCount) {
             case 3:
@@ -799,7 +794,6 @@ public class StoreRendererInGameOver : MonoBehaviour
             
             NativePlugin.MessageBox(this.gameObject.name, "Purchase completed successfully", "You have new Ball", "Done", string.Empty);
             
-            int ballCont = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
             boughtBallsCount++;
             switch (boughtBallsCount) {
             case 3:
@@ -916,7 +910,7 @@ public class StoreRendererInGameOver : MonoBehaviour
         if (showObjectives)
         {
             int bonusValue = PlayerPrefs.GetInt("BonusPercentage", 0);
-            int sectionValue = (60 + 2) * bonusValue / objectivesArray.Length;
+            int sectionValue = 62 * bonusValue / objectivesArray.Length;
             
             float objectivesTitleX = 42.0f * screenRatioY;
 
@@ -937,7 +931,7 @@ public class StoreRendererInGameOver : MonoBehaviour
             objectivesPadding = objectivesTitleX - 164.0f * screenRatioY;
             
             GUI.DrawTexture(new Rect(bnsX, bnsY, bnsWidth, bnsHeight), BonusTexture);
-            GUI.Label(new Rect((1.0f *bnsX) + bnsWidth, bnsY, bnsWidth, bnsHeight), sectionValue + "%", fontStyleForBonus);            
+            GUI.Label(new Rect(bnsX + bnsWidth, bnsY, bnsWidth, bnsHeight), sectionValue + "%", fontStyleForBonus);            
             
             GUI.DrawTexture(new Rect(0.0f * screenRatio, (bnsY + listRowDelta * screenRatio), separatorWidth, separatorThickness), separatorTexture);
             GUI.DrawTexture(new Rect(0.0f * screenRatio, 3 * objectivesPadding, separatorWidth, separatorThickness), separatorTexture);
@@ -1025,7 +1019,7 @@ public class StoreRendererInGameOver : MonoBehaviour
             GUI.Label(new Rect((pointListStartX), totalPointsTitleStartY, totalPointsTitleX, totalPointsTitleY), "Total Points", fontStyleForInAppTitles);
             GUI.DrawTexture(new Rect(totalPointsTexturePosX, totalPointsTexturePosYStart, totalPointsTextureSizeX, totalPointsTextureSizeY), totalPointsShowTexture);
             
-            GUIStyle toatlPointAlign = new GUIStyle();
+            GUIStyle buttonStyle = new GUIStyle();
             float buttonX = 534.0f * screenRatio;
             float buttonY = 202.0f * screenRatioY;
             float buttonW = 57.0f * screenRatio;
@@ -1086,7 +1080,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                     PlayerPrefs.SetInt(CURRENT_BALL_INDEX + currentBallIndex, 1);
                 }
                 GUI.DrawTexture(new Rect(elemPositionX, elemPositionY, ballsArray[ii].width * screenRatio, ballsArray[ii].height * screenRatioY), ballsArray[ii]);
-                if(GUI.Button(new Rect(elemPositionX, elemPositionY, textureButtonBcSizeX * bcScale, textureButtonBcSizeY * bcScale), string.Empty, toatlPointAlign))
+                if(GUI.Button(new Rect(elemPositionX, elemPositionY, textureButtonBcSizeX * bcScale, textureButtonBcSizeY * bcScale), string.Empty, buttonStyle))
                 {
                     int ballPrice;
                     int.TryParse(ballPointsArray[ii], out ballPrice);
@@ -1100,7 +1094,6 @@ public class StoreRendererInGameOver : MonoBehaviour
                         PlayerPrefs.SetInt(TOTAL_POINTS,totalPoints);
                         GUI.DrawTexture(new Rect(ii * elemPositionX - bcHighlitedExtraX/2, elemPositionY - bcHighlitedExtraY, buttonBcHighlightedWidth, buttonBcHighlightedHeight), buttonBcTexture);
 
-                        int ballCont = PlayerPrefs.GetInt(BOUGHT_BALL_COUNT);
                         boughtBallsCount++;
                         switch (boughtBallsCount) {
                         case 3:
@@ -1133,9 +1126,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                 
                 if(PlayerPrefs.GetInt(BOUGHT_BALL + ii) == 0)
                 {
-                    string ballBcString;
-                    ballBcString = ballPointsArray[ii];
-                    GUI.Label(new Rect(ballPointsPosX, ballPointsPosY, ballPointsSizeX, ballPointsSizeY), ballBcString, littleFontStyle);
+                    GUI.Label(new Rect(ballPointsPosX, ballPointsPosY, ballPointsSizeX, ballPointsSizeY), ballPointsArray[ii], littleFontStyle);
                     GUI.DrawTexture(new Rect(elemPositionX + buttonBcHighlightedWidth/2.0f + 1.5f*bcHighlitedExtraX, elemPositionY - bcHighlitedExtraY, 20.0f * screenRatio, 20.0f * screenRatioY), ballIsClosed);
                 }
                 
@@ -1188,7 +1179,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                     PlayerPrefs.SetInt(CURRENT_GAME_MODE + currentGameModeIndex, 1);
                 }
                 GUI.DrawTexture(new Rect(specialModeButtonX, specialModeButtonY, specialInAppsButtonsArray[ii].width * screenRatio, specialInAppsButtonsArray[ii].height * screenRatio), specialInAppsButtonsArray[ii]);
-                if(GUI.Button(new Rect(specialModeButtonX, specialModeButtonY, specialMoadeButtonW, specialModeButtonH), string.Empty, toatlPointAlign))
+                if(GUI.Button(new Rect(specialModeButtonX, specialModeButtonY, specialMoadeButtonW, specialModeButtonH), string.Empty, buttonStyle))
                 {
                     if(PlayerPrefs.GetInt(GAME_MODE_IS_AVAILABLE + ii) == 0)
                     {
@@ -1268,7 +1259,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                 }
                 
                 GUI.DrawTexture(new Rect(wallpaperButtonX, wallpaperButtonY, wallpaperButtonW * bcScale, wallpaperButtonH * bcScale), openedWallpapersArray[ii]);
-                if(GUI.Button(new Rect(wallpaperButtonX, wallpaperButtonY, wallpaperButtonW, wallpaperButtonH), string.Empty, toatlPointAlign))
+                if(GUI.Button(new Rect(wallpaperButtonX, wallpaperButtonY, wallpaperButtonW, wallpaperButtonH), string.Empty, buttonStyle))
                 {
                     if(PlayerPrefs.GetInt(WALLPAPER + ii) == 0)
                     {
@@ -1347,7 +1338,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                 {
                     GUI.DrawTexture(new Rect(theme_ButtonX + theme_PriceSizeX, theme_ButtonY + touchCover, touchCoverSizeX, touchCoverSizeY), ballIsClosed);
                     GUI.DrawTexture(new Rect(theme_ButtonX, theme_ButtonY, theme_ButtonW * bcScale, theme_ButtonH * bcScale), openedThemesArray[ii]);
-                    if(GUI.Button(new Rect(theme_ButtonX, theme_ButtonY, theme_ButtonW, theme_ButtonH), string.Empty, toatlPointAlign))
+                    if(GUI.Button(new Rect(theme_ButtonX, theme_ButtonY, theme_ButtonW, theme_ButtonH), string.Empty, buttonStyle))
                     {
                         if(ii == 0)
                         {
@@ -1383,7 +1374,7 @@ public class StoreRendererInGameOver : MonoBehaviour
                 else 
                 {
                     GUI.DrawTexture(new Rect(theme_ButtonX, theme_ButtonY, theme_ButtonW * bcScale, theme_ButtonH * bcScale), openedThemesArray[ii]);
-                    if(GUI.Button(new Rect(theme_ButtonX, theme_ButtonY, theme_ButtonW, theme_ButtonH), string.Empty, toatlPointAlign))
+                    if(GUI.Button(new Rect(theme_ButtonX, theme_ButtonY, theme_ButtonW, theme_ButtonH), string.Empty, buttonStyle))
                     {
                         PlayerPrefs.SetInt(CURRENT_THEME + currentTheme, 0);
                         currentTheme = ii;
@@ -1416,7 +1407,7 @@ public class StoreRendererInGameOver : MonoBehaviour
 			}
             GUI.DrawTexture(new Rect(largeBasketPositionX, largeBasketPositionY , largeBasketSizeX * bcScale, largeBasketSizeY * bcScale), smallBasketTexture);
             
-            if(GUI.Button(new Rect(largeBasketPositionX, largeBasketPositionY, largeBasketSizeX, largeBasketSizeY), string.Empty, toatlPointAlign))
+            if(GUI.Button(new Rect(largeBasketPositionX, largeBasketPositionY, largeBasketSizeX, largeBasketSizeY), string.Empty, buttonStyle))
             {
 				PlayerPrefs.SetInt(LARGE_BASKET_CHOSEN, 0);
 			}
@@ -1434,7 +1425,7 @@ public class StoreRendererInGameOver : MonoBehaviour
 			}
             GUI.DrawTexture(new Rect(tempBasketPosX, (largeBasketPositionY + 6.0f * screenRatio), largeBasketSizeX * bcScale, largeBasketSizeY * bcScale), basketTexture);
             
-            if(GUI.Button(new Rect(tempBasketPosX, largeBasketPositionY , largeBasketSizeX, largeBasketSizeY), string.Empty, toatlPointAlign))
+            if(GUI.Button(new Rect(tempBasketPosX, largeBasketPositionY , largeBasketSizeX, largeBasketSizeY), string.Empty, buttonStyle))
             {
                 if(PlayerPrefs.GetInt(LARGE_BASKET) == 1)
                 {
@@ -1504,7 +1495,7 @@ public class StoreRendererInGameOver : MonoBehaviour
     {
         if (showPoint)
         {
-            GUIStyle toatlPointAlign = new GUIStyle();
+            GUIStyle buttonStyle = new GUIStyle();
             
             pointListStartX = 40.0f * screenRatio;
             pointListStartY = 316.0f * screenRatioY;
@@ -1538,16 +1529,9 @@ public class StoreRendererInGameOver : MonoBehaviour
             float StartingPointPlusExtra = pointListStartY - 10.0f * screenRatioY;
             for (int ii = 0; ii < pointsPricesArrayToSave.Length; ii++)
             {
-                if(storeListRecived)
-                {
-                    GUI.Label(new Rect(pointListStartX, StartingPointPlusExtra, totalPointsTitleX, pointListBuyButtonHeight), poitsNameToSave[ii], fontStyleForInAppTitles);
-                }
-                else 
-                {
-                    GUI.Label(new Rect(pointListStartX, StartingPointPlusExtra, totalPointsTitleX, pointListBuyButtonHeight), poitsNameToSave[ii], fontStyleForInAppTitles);
-                }
+                GUI.Label(new Rect(pointListStartX, StartingPointPlusExtra, totalPointsTitleX, pointListBuyButtonHeight), poitsNameToSave[ii], fontStyleForInAppTitles);
                 GUI.DrawTexture(new Rect(ppiListCurrPosX, StartingPointPlusExtra, pointListBuyButtonW * bcScale, pointListBuyButtonHeight * bcScale), pointListBuyButtonBc);
-                if(GUI.Button(new Rect(ppiListCurrPosX, StartingPointPlusExtra, pointListBuyButtonW, pointListBuyButtonHeight), string.Empty, toatlPointAlign))
+                if(GUI.Button(new Rect(ppiListCurrPosX, StartingPointPlusExtra, pointListBuyButtonW, pointListBuyButtonHeight), string.Empty, buttonStyle))
                 {
                     //calls InApp Payment
                     GoogleIAB.purchaseProduct(pointsInAppsIdsArray[ii]);               
@@ -1568,7 +1552,7 @@ public class StoreRendererInGameOver : MonoBehaviour
             // watch video
             Rect wrButton =  new Rect(ppiListCurrPosX, StartingPointPlusExtra, pointListBuyButtonW * bcScale, pointListBuyButtonHeight * bcScale);
             GUI.DrawTexture(wrButton, pointListBuyButtonBc);
-            if (GUI.Button(wrButton, string.Empty, toatlPointAlign)) 
+            if (GUI.Button(wrButton, string.Empty, buttonStyle)) 
             {
                 NativePlugin.ShowVungle();
             }
